@@ -1,0 +1,36 @@
+// Stand-in for NGUI's TweenAlpha: fades the alpha of the widget on the same object from one value to another.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    private float mValue = 1f;
+
+    /// <summary>
+    /// The current alpha: that of the UILabel/UISprite/UI2DSprite on this object if there is one.
+    /// </summary>
+    public float value
+    {
+        get
+        {
+            UIWidget widget = GetComponent<UIWidget>();
+            return widget != null ? widget.color.a : mValue;
+        }
+        set
+        {
+            mValue = value;
+            UIWidget widget = GetComponent<UIWidget>();
+            if (widget != null)
+            {
+                widget.color.a = value;
+            }
+        }
+    }
+
+    protected override void OnUpdate(float factor)
+    {
+        value = Mathf.Lerp(from, to, factor);
+    }
+}
