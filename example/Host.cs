@@ -163,14 +163,22 @@ public class Host
 		return PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<GameController>()).FirstOrDefault(g => g.isActiveAndEnabled);
 	}
 
-	/// <summary>The board's cells in reading order: MakeLevel's cells for a level, else its buttons by the number their names end in.</summary>
+	static GameController lastBoard;
+	static List<GameObject> lastCells;
+
+	/// <summary>The board's cells in reading order: MakeLevel's cells for a level (kept after it clears them on a win), else its buttons by the number their names end in.</summary>
 	public static List<GameObject> Cells()
 	{
 		GameController board = Board();
 		var made = (List<GameObject>)GamePlayScene.Field(typeof(MakeLevel), "ObjsDot").GetValue(MakeLevel.instance);
-		if (made.Count > 0 && made.All(c => c != null) && made[0].GetComponentInParent<GameController>() == board)
+		if (made.Count > 0 && made[0] != null && made[0].GetComponentInParent<GameController>() == board)
 		{
-			return made;
+			lastBoard = board;
+			lastCells = new List<GameObject>(made);
+		}
+		if (board == lastBoard)
+		{
+			return lastCells;
 		}
 		var cells = new List<GameObject>();
 		foreach (Button b in board.gameObject.GetComponentsInTree<Button>())
@@ -180,7 +188,10 @@ public class Host
 			{
 				cells.Add(null);
 			}
-			cells[n] = b.gameObject;
+			if (n >= 0)
+			{
+				cells[n] = b.gameObject;
+			}
 		}
 		return cells;
 	}

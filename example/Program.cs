@@ -32,7 +32,7 @@ public static class Program
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+				Console.WriteLine("error: " + (e.InnerException ?? e));
 			}
 		}
 		return 0;
