@@ -92,7 +92,17 @@ public class GameSetting : MonoBehaviour
 
     public void ShowIcon()
     {
-
+        Texture2D text = Controller.instance.GetIcon();
+        if (text == null)
+        {
+            ButtonIcon.SetActive(false);
+            return;
+        }
+        sprIcon.sprite = Sprite.Create(text, new Rect(0, 0, text.width, text.height), new Vector2(0.5f, 0.5f));
+        if (taptoplay.activeInHierarchy && !ObjVideo.activeInHierarchy)
+        {
+            ButtonIcon.SetActive(true);
+        }
     }
     public void _click_Icon()
     {
@@ -141,6 +151,11 @@ public class GameSetting : MonoBehaviour
 
     public void ShowVideo()
     {
+        ObjVideo.SetActive(true);
+        ButtonIcon.SetActive(false);
+        BGphiasau.SetActive(true);
+        video.Play();
+        MusicAndSoundsController.instance.AudioSourceMusic.volume = 0;
     }
 
     public void _click_Video()
@@ -170,6 +185,7 @@ public class GameSetting : MonoBehaviour
         }
 
         Controller.instance.Init("com.lormetix.polyconnection");
+        ShowIcon();
 
         TwABlurObj = BlurObj.GetComponent<TweenAlpha>();
         TwSPanelSetting = PanelSetting.GetComponent<TweenScale>();
@@ -271,6 +287,7 @@ public class GameSetting : MonoBehaviour
 
         taptoplay.SetActive(false);
         UIGamePlay.SetActive(true);
+        ShowBanner();
         flag_destroyTutorial = true;
         EffectMainMenu.SetActive(false);
     }
@@ -457,6 +474,8 @@ public class GameSetting : MonoBehaviour
 
     private void KtraBuyVipAccess()
     {
+        isBuyVipAccess = PlayerPrefs.GetInt("isBuyVipAccess");
+        ButtonVip.SetActive(isBuyVipAccess != 1);
     }
 
     public void _click_NextLevel()

@@ -1010,6 +1010,7 @@ public class MakeLevel : MonoBehaviour {
 			mLevel.text = level+"";
 			flag_makeLevel = false;
 			UIInGameController.instance.ButtonHint.SetActive (true);
+			GameSetting.instance.ShowBanner ();
 
 			yield return new WaitForSeconds (1.5f);
 

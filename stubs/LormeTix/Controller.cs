@@ -1,4 +1,4 @@
-// Stand-in for the LormeTix SDK's cross-promotion Controller: a store address, a blank banner and a "video ready" event.
+// Stand-in for the LormeTix SDK's cross-promotion Controller: a store address, a blank banner and icon, and a "video ready" event.
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -12,6 +12,8 @@ namespace LormeTix.CrossPromotion
         private static Controller mInstance;
 
         private Texture2D banner;
+
+        private Texture2D icon;
 
         public static Controller instance
         {
@@ -50,6 +52,18 @@ namespace LormeTix.CrossPromotion
                 banner = new Texture2D(600, 100);
             }
             return banner;
+        }
+
+        /// <summary>
+        /// A blank 100x100 placeholder texture.
+        /// </summary>
+        public Texture2D GetIcon()
+        {
+            if (icon == null)
+            {
+                icon = new Texture2D(100, 100);
+            }
+            return icon;
         }
     }
 }
