@@ -268,7 +268,7 @@ public class Host
 	}
 }
 
-static class HostExtensions
+public static class HostExtensions
 {
 	public static T As<T>(this object o) => (T)o;
 

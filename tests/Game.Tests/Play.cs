@@ -1,0 +1,54 @@
+// Test helper: starts the example's host (the scene "GamePlay" and its player loop) on a PlayerPrefs
+// file of its own, and reads the current board.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	/// <summary>A launch with these saved preferences ("key=value" words); none is a first launch.</summary>
+	public static Host Start(string prefs = "")
+	{
+		Debug.output = TextWriter.Null;
+		string path = System.IO.Path.GetTempFileName();
+		File.WriteAllText(path, prefs.Replace(' ', '\n'));
+		return new Host(path);
+	}
+
+	/// <summary>A saved game at the level, tapped to play, its board built.</summary>
+	public static Host Level(int level, string prefs = "")
+	{
+		Host host = Start("isFirstGame=1 isFirstPlay=1 music=1 volume=1 LevelChallenger=1 Level=" + level + " " + prefs);
+		host.Call("_click_tapToPlay");
+		host.Wait(2f);
+		return host;
+	}
+
+	public static GameController Board => Host.Board();
+
+	public static T Field<T>(object o, string name) => (T)GamePlayScene.Field(o.GetType(), name).GetValue(o);
+
+	public static DotController Line(string colour) => Board.AllColor.First(l => l.gameObject.activeSelf && l.name.Trim() == colour);
+
+	public static int[] Path(string colour) => Line(colour).DotComplete.Select(c => Host.Cells().IndexOf(c)).ToArray();
+
+	public static bool On(string name) => PlayerLoop.Roots.Any(r => Find(r.transform, name));
+
+	static bool Find(Transform t, string name)
+	{
+		if (t.gameObject.activeInHierarchy && t.name == name)
+		{
+			return true;
+		}
+		for (int i = 0; i < t.childCount; i++)
+		{
+			if (Find(t.GetChild(i), name))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+}
