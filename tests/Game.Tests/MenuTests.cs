@@ -1,0 +1,323 @@
+// The jobs that need no line drawn, through the example's scene: start, tap to play, settings, hints,
+// purchases, challenge unlock, VIP, back to menu, rate, tips, the in-game hand, developer keys, cross
+// promotion, the draggable button and interstitial ads.
+using System.Linq;
+using LitJson;
+using LormeTix.Bridge;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Play;
+
+public class MenuTests
+{
+	static MusicAndSoundsController Sound => MusicAndSoundsController.instance;
+
+	[Fact]
+	public void TheFirstStartSavesDefaultsAndSetsUpTheScreen()
+	{
+		Host h = Start();
+		h.Wait(0.1f);
+		Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { "music", "volume", "Level", "countHint" }.Select(k => PlayerPrefs.GetInt(k)));
+		Assert.False(Sound.AudioSourceMusic.mute);
+		Assert.StartsWith("music", Sound.AudioSourceMusic.clip.name);
+		Assert.NotNull(Field<UI2DSprite>(RandomBG.instance, "SprBG").sprite2D);
+		Assert.Contains("fps", GUI.labels.Single());
+		Transform bg = PlayerLoop.Roots.First(r => r.name == "Background").transform;
+		Assert.Equal(10f / 19.2f, bg.localScale.y, 3);
+		Start("isFirstGame=1 music=0 volume=0");
+		Assert.True(Sound.AudioSourceMusic.mute && Sound.AudioSourceSounds.mute);
+	}
+
+	[Fact]
+	public void TapToPlayBuildsTheSavedFlippedDiagonalBoard()
+	{
+		Level(3);
+		Assert.Equal("MapCheo(Clone)", MakeLevel.instance.Map.name);
+		Assert.Equal("3", Field<UILabel>(MakeLevel.instance, "mLevel").text);
+		Assert.Equal(10, Board.DotCount);
+		Assert.True(Board.transform.localScale.y < 0);
+		Vector3 c0 = Host.Cell(0).transform.position;
+		Assert.Equal(Vector3.Distance(c0, Host.Cell(1).transform.position), Vector3.Distance(c0, Host.Cell(8).transform.position), 3);
+		Assert.Equal(Board.KcThang, Vector3.Distance(c0, Host.Cell(1).transform.position), 3);
+	}
+
+	[Fact]
+	public void SettingsSwitchSoundsAndOpenTheAddresses()
+	{
+		Host h = Start();
+		h.Call("_click_SettingSound");
+		Assert.True(On("PanelSetting"));
+		h.Call("_click_SetMusic");
+		h.Call("_click_SetVolume");
+		Assert.Equal(0, PlayerPrefs.GetInt("music") + PlayerPrefs.GetInt("volume"));
+		Assert.True(Sound.AudioSourceMusic.mute && Sound.AudioSourceSounds.mute);
+		Assert.Equal("music_off_button", Field<UISprite>(GameSetting.instance, "UISprite_Music").spriteName);
+		foreach (string click in new[] { "_click_Rate", "_click_Share", "_click_PrivacyPolicy", "_click_TermOfUse", "_click_RestorePurchase" })
+		{
+			h.Call(click);
+		}
+		Assert.Equal(4, Application.openedURLs.Count);
+		Assert.Contains("http://studio.example/terms-of-service/", Application.openedURLs);
+		h.Call("_click_ExitSetting");
+		h.Wait(0.6f);
+		Assert.False(On("PanelSetting"));
+		Assert.True(Field<BoxCollider>(GameSetting.instance, "BoxSetting").enabled);
+	}
+
+	[Fact]
+	public void WithoutHintsTheHintButtonOpensGetMoreHints()
+	{
+		Host h = Level(1);
+		h.Call("_click_Hint");
+		Assert.True(On("GetMoreHint"));
+		Assert.False(On("UIGamePlay"));
+		h.Call("_click_ExitHint");
+		h.Wait(0.5f);
+		Assert.False(On("GetMoreHint"));
+		Assert.True(On("UIGamePlay"));
+	}
+
+	[Fact]
+	public void SpendingAHintShowsTheNextHintAndTheFirstReplays()
+	{
+		Host h = Level(1, "countHint=2");
+		h.Drag(0, 1, 2);
+		h.Call("_click_Hint");
+		h.Wait(1f);
+		Assert.True(Board.Hint[0].activeSelf && !Board.Hint[1].activeSelf);
+		Assert.Equal(new[] { 0 }, Path("Red"));
+		h.Call("_click_Hint");
+		Assert.True(Board.Hint[1].activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("countHint"));
+		Assert.False(On("BGTextHint"));
+	}
+
+	[Fact]
+	public void RewardedAdsEarnHints()
+	{
+		Host h = Level(1);
+		h.Call("_click_Hint");
+		h.Call("_click_FreeHint");
+		h.Wait(0.5f);
+		Assert.True(Board.Hint[0].activeSelf);
+		Assert.False(On("GetMoreHint"));
+		h.Call("_click_Accept");
+		h.Call("_click_x3Hint");
+		Assert.Equal(4, PlayerPrefs.GetInt("countHint"));
+		Assert.Equal("x4", UIInGameController.instance.TextHint.text);
+	}
+
+	[Fact]
+	public void PurchasesAnswerUnpaidAndGrantNothing()
+	{
+		Host h = Level(1, "countHint=2");
+		foreach (string click in new[] { "_click_BuyHint1", "_click_BuyHint2", "_click_ADS", "_click_StartForFree" })
+		{
+			h.Call(click);
+		}
+		Assert.Equal(2, PlayerPrefs.GetInt("countHint"));
+		Assert.Equal(0, PlayerPrefs.GetInt("isBuyVipAccess"));
+		Assert.True(BridgeController.instance.CanShowAds);
+		BridgeController.instance.SetPaidForTest(true);
+		h.Call("_click_BuyHint2");
+		Assert.Equal(9, PlayerPrefs.GetInt("countHint"));
+	}
+
+	[Fact]
+	public void TheVipStateIsReadAtStartAndCancelledByHuyVip()
+	{
+		Host h = Start("isFirstGame=1 isBuyVipAccess=1");
+		Assert.Equal(1, GameSetting.isBuyVipAccess);
+		Assert.False(On("ButtonVip"));
+		h.Call("HuyVip");
+		Assert.True(On("ButtonVip"));
+		Assert.Equal(0, PlayerPrefs.GetInt("isBuyVipAccess"));
+	}
+
+	[Fact]
+	public void ChallengeModeUnlocksPastLevelTwentyOrAfterAReset()
+	{
+		Start("isFirstGame=1 Level=20");
+		Assert.False(Field<BoxCollider>(GameSetting.instance, "BoxChallenge").enabled);
+		Assert.True(On("TipsUnlockChallenge"));
+		Start("isFirstGame=1 Level=21");
+		Assert.True(Field<BoxCollider>(GameSetting.instance, "BoxChallenge").enabled);
+		Assert.False(On("TipsUnlockChallenge"));
+		Start("isFirstGame=1 Level=2 resetPlay=1");
+		Assert.True(Field<BoxCollider>(GameSetting.instance, "BoxChallenge").enabled);
+	}
+
+	[Fact]
+	public void TheVipPanelShowsItsDemoBoardAndStartForFreeClosesIt()
+	{
+		Host h = Start();
+		h.Call("_click_Vip");
+		Assert.True(On("VipObj"));
+		Assert.True(On("TutorialVip(Clone)"));
+		h.Call("_click_StartForFree");
+		Assert.False(On("VipObj"));
+		Assert.Equal("poly_new_vip_access", BridgeController.instance.lastProductId);
+	}
+
+	[Fact]
+	public void BackToMenuFadesAndReloadsTheScene()
+	{
+		Host h = Level(1);
+		GameSetting before = GameSetting.instance;
+		h.Call("_click_BackToMenu");
+		h.Call("_click_BackToMenu");
+		h.Wait(0.3f);
+		Assert.InRange(PlayerLoop.Roots.Single(r => r.name == "AutoFade").GetComponent<AutoFade>().alpha, 0.4f, 0.9f);
+		h.Wait(1.5f);
+		Assert.NotSame(before, GameSetting.instance);
+		Assert.Single(PlayerLoop.Roots, r => r.name == "GameSetting");
+		Assert.DoesNotContain(PlayerLoop.Roots, r => r.name == "AutoFade");
+		Assert.True(On("TapToPlay"));
+	}
+
+	[Fact]
+	public void RateNowOpensTheStoreAndStopsThePrompt()
+	{
+		Host h = Start();
+		h.Call("ActivePanelRate");
+		Assert.True(On("PanelRate"));
+		h.Call("_click_RateNow");
+		h.Call("_click_Later");
+		h.Call("ActivePanelRate");
+		Assert.False(On("PanelRate"));
+		Assert.Equal(1, PlayerPrefs.GetInt("isRated"));
+		Assert.Single(Application.openedURLs);
+	}
+
+	[Fact]
+	public void TipsShowOnTheirLevelsThreeTimesAtMost()
+	{
+		Level(20);
+		Assert.Equal("Let's go through it 2 times", MakeLevel.instance.TipsText.text);
+		Assert.True(On("ObjTipsAgain"));
+		Assert.Equal(1, PlayerPrefs.GetInt("numTipsAgain"));
+		Level(20, "numTipsAgain=3");
+		Assert.False(On("TipsText"));
+	}
+
+	[Fact]
+	public void TheInGameHandComesAfterAMinuteWithoutAMove()
+	{
+		Host h = Level(1);
+		h.Wait(57f);
+		Assert.False(On("ObjTutInGame"));
+		h.Wait(2f);
+		Assert.True(On("ObjTutInGame"));
+		h.Call("_click_Hint");
+		Assert.False(On("ObjTutInGame"));
+	}
+
+	[Fact]
+	public void DeveloperKeysStepLevelsResetProgressAndZoom()
+	{
+		Host h = Level(1);
+		h.Key("D");
+		h.Wait(1f);
+		Assert.Equal("2", Field<UILabel>(MakeLevel.instance, "mLevel").text);
+		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+		h.Key("A");
+		h.Key("A");
+		h.Wait(1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+		h.Key("Y");
+		Assert.Equal(5.1f, Camera.main.orthographicSize, 3);
+		h.Key("H");
+		Assert.True(Board.Hint[0].activeSelf);
+		h.Key("B");
+		h.Wait(1.5f);
+		Assert.True(On("TapToPlay"));
+	}
+
+	[Fact]
+	public void ThePromotionIconShowsOnTheMenuAndOpensTheStore()
+	{
+		Host h = Start();
+		Assert.True(On("ButtonIcon"));
+		Assert.NotNull(GameSetting.instance.sprIcon.sprite);
+		h.Call("_click_Icon");
+		Assert.Equal("market://details?id=com.lormetix.polyconnection", Application.openedURLs.Single());
+		h.Call("_click_tapToPlay");
+		Assert.False(On("ButtonIcon"));
+	}
+
+	[Fact]
+	public void TheBannerShowsOnLevelSixteenAndOpensTheStore()
+	{
+		Host h = Level(16);
+		Assert.True(On("ButtonBanner"));
+		h.Call("_click_Banner");
+		Assert.Single(Application.openedURLs);
+		Level(17);
+		Assert.False(On("ButtonBanner"));
+	}
+
+	[Fact]
+	public void ThePromotionVideoShowsOnALaterStartAndCloses()
+	{
+		Host h = Start("isFirstGame=1 isFirstPlay=1");
+		Assert.True(On("ObjVideo"));
+		Assert.False(On("ButtonIcon"));
+		h.Call("_click_ExitVideo");
+		Assert.False(On("ObjVideo"));
+		Assert.True(On("ButtonIcon"));
+		Assert.Equal(1f, Sound.AudioSourceMusic.volume);
+		Start();
+		Assert.False(On("ObjVideo"));
+	}
+
+	[Fact]
+	public void TheIconCanBeDraggedWithoutCountingAsAClick()
+	{
+		Start();
+		Button icon = GameSetting.instance.ButtonIcon.GetComponent<Button>();
+		Vector3 at = Camera.main.WorldToScreenPoint(icon.transform.position);
+		foreach (float dx in new[] { 0f, 50f, 200f })
+		{
+			Input.SetMouse(at + Vector3.right * dx, true);
+			PlayerLoop.Step();
+		}
+		Assert.False(icon.interactable);
+		Assert.True(icon.transform.position.x > 0.5f);
+		Input.SetMouse(at, false);
+		PlayerLoop.Step();
+		Assert.True(icon.interactable);
+	}
+
+	[Fact]
+	public void InterstitialsShowOnTapToPlayAndNextLevel()
+	{
+		int before = BridgeController.instance.interstitialCount;
+		Host h = Level(1);
+		h.Call("_click_NextLevel");
+		Assert.Equal(before + 2, BridgeController.instance.interstitialCount);
+	}
+
+	[Fact]
+	public void LevelDataAndMaterialsComeFromTheScenesScripts()
+	{
+		Start();
+		Assert.Equal("cheo lat", LoadJsonData.instance.GetText("Level 3", "1")["Type"].ToString());
+		Assert.ThrowsAny<System.Exception>(() => LoadJsonData.instance.GetText("Level 1", "1")["Animal"]);
+		Assert.True(LoadJsonData.instance.isFirstPlay);
+		Material red = MaterialController.instance.GetMaterial("Red", "dot#1");
+		Assert.Equal((Color)new Color32(251, 68, 68, 255), red.color);
+		Assert.Same(red, MaterialController.instance.GetMaterial("White", "dot#1"));
+		Assert.Equal(Color.white, red.color);
+		Assert.NotSame(red, MaterialController.instance.GetMaterial("Red", "dot#2"));
+	}
+
+	[Fact]
+	public void JsonAttributesKeepTheirUsage()
+	{
+		Assert.Equal(JsonIgnoreWhen.Serializing | JsonIgnoreWhen.Deserializing, new JsonIgnore().Usage);
+		Assert.Equal(JsonIgnoreWhen.Serializing, new JsonIgnore(JsonIgnoreWhen.Serializing).Usage);
+		Assert.Equal(2, new JsonIgnoreMember("a", "b", "a").Members.Count);
+		Assert.True(new JsonAlias("x", true).AcceptOriginal);
+	}
+}
