@@ -464,7 +464,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly) || f.IsDefined(typeof(SerializeField));
+					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) || f.IsDefined(typeof(SerializeField));
 					if (serialized)
 					{
 						f.SetValue(dst, Copy(f.GetValue(src), map));
@@ -502,7 +502,7 @@ namespace UnityEngine
 				}
 				return copy;
 			}
-			if ((value.GetType().Attributes & TypeAttributes.Serializable) != 0 && !(value is Delegate))
+			if (value.GetType().IsDefined(typeof(SerializableAttribute), false) && !(value is Delegate))
 			{
 				object copy = Activator.CreateInstance(value.GetType(), true);
 				CopyFields(value, copy, map);
