@@ -142,7 +142,7 @@ public class DrawTests
 	}
 
 	[Fact]
-	public void ReplayTakesEveryPlainLineBackToItsStart()
+	public void ReplayAndResetTakeTheLinesBackToTheirStart()
 	{
 		Host h = Level(1);
 		h.Drag(0, 1, 2);
@@ -151,6 +151,10 @@ public class DrawTests
 		h.Wait(1f);
 		Assert.Equal(new[] { 0 }, Path("Red"));
 		Assert.Equal(new[] { 24 }, Path("Blue"));
+		h.Drag(27, 26, 18);
+		h.Call("_click_reset");
+		Assert.Equal(new[] { 27 }, Path("Green"));
+		Assert.Equal(13, Board.DotCount);
 	}
 
 	[Fact]
