@@ -236,14 +236,12 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime;
-		public static float unscaledDeltaTime;
 		public static float timeScale = 1f;
 		public static int frameCount;
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}

@@ -34,21 +34,5 @@ static class Play
 
 	public static int[] Path(string colour) => Line(colour).DotComplete.Select(c => Host.Cells().IndexOf(c)).ToArray();
 
-	public static bool On(string name) => PlayerLoop.Roots.Any(r => Find(r.transform, name));
-
-	static bool Find(Transform t, string name)
-	{
-		if (t.gameObject.activeInHierarchy && t.name == name)
-		{
-			return true;
-		}
-		for (int i = 0; i < t.childCount; i++)
-		{
-			if (Find(t.GetChild(i), name))
-			{
-				return true;
-			}
-		}
-		return false;
-	}
+	public static bool On(string name) => PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<Transform>()).Any(t => t.name == name && t.gameObject.activeInHierarchy);
 }
