@@ -7,8 +7,9 @@ using UnityEngine.UI;
 /// <summary>
 /// One coloured line. DotComplete[0] is its start cell and the path runs through neighbouring cells
 /// (closer than GameController.KcThang allows). A drag that begins on the path's end moves this
-/// object with the touch, and each cell its collider meets is passed or, when it is already on the
-/// path, the line is cut back to it. A cell's tag counts the passes it still owes ("2", "1", "0").
+/// object with the touch, and each cell of its own board that its collider meets is passed or, when
+/// it is already on the path, the line is cut back to it. A cell's tag counts the passes it still
+/// owes ("2", "1", "0").
 /// </summary>
 public class DotController : MonoBehaviour
 {
@@ -216,7 +217,7 @@ public class DotController : MonoBehaviour
 	private void OnCollisionEnter2D(Collision2D collision)
 	{
 		GameObject cell = collision.gameObject;
-		if (!this.isSelect || !base.enabled || this.GCtrll == null || this.GCtrll.flag_Win || cell.GetComponent<Button>() == null || cell == this.Last)
+		if (!this.isSelect || !base.enabled || this.GCtrll == null || this.GCtrll.flag_Win || cell.GetComponent<Button>() == null || cell == this.Last || cell.GetComponentInParent<GameController>() != this.GCtrll)
 		{
 			return;
 		}
@@ -255,12 +256,12 @@ public class DotController : MonoBehaviour
 	/// <summary>
 	/// Passes the cell; a slide dot carries the line on to its SlideTo cell, which must take it too.
 	/// </summary>
-	private bool Enter(GameObject cell)
+	private void Enter(GameObject cell)
 	{
 		SlideDot slideDot = cell.GetComponent<SlideDot>();
 		if (!this.Accepts(cell) || (slideDot != null && (slideDot.SlideTo == null || !this.Accepts(slideDot.SlideTo))))
 		{
-			return false;
+			return;
 		}
 		if (slideDot != null)
 		{
@@ -271,7 +272,6 @@ public class DotController : MonoBehaviour
 		{
 			this.Enter(slideDot.SlideTo);
 		}
-		return true;
 	}
 
 	private void Pass(GameObject cell)

@@ -75,6 +75,18 @@ public class GameController : MonoBehaviour
 		instance = this;
 	}
 
+	/// <summary>
+	/// The VIP panel's demo board goes when the panel was closed: GameSetting sets
+	/// flagDestroyTutorialVip then, and clears it before the next board is made.
+	/// </summary>
+	private void OnEnable()
+	{
+		if (this.ObjHintTutorialVip != null && GameSetting.instance.flagDestroyTutorialVip)
+		{
+			UnityEngine.Object.Destroy(base.transform.parent.gameObject);
+		}
+	}
+
 	private void Start()
 	{
 		base.StartCoroutine(this.DelaySetKcThang());

@@ -152,6 +152,8 @@ public class MakeLevel : MonoBehaviour {
 				PlayerPrefs.SetInt ("LevelChallenger", currentLevelChallenger);
 			}
 		} else if (Input.GetKeyDown (KeyCode.R)) {
+			ResetInformationMakeMapJson ();
+
 			if (GameSetting.instance.isClickChanllenger == false) {
 				Make_Level (currentLevel);
 			} else {
@@ -785,6 +787,7 @@ public class MakeLevel : MonoBehaviour {
 
 				CanvasMap = Map.GetComponent <Canvas> ();
 				flag_makeLevel = false;
+				UIInGameController.instance.ButtonHint.SetActive (true);
 
 				Tips (level);
 			} else {

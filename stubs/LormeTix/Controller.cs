@@ -1,11 +1,13 @@
 // Stand-in for the LormeTix SDK's cross-promotion Controller: a store address, a blank banner and icon, and a "video ready" event.
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 
 namespace LormeTix.CrossPromotion
 {
     /// <summary>
-    /// Each Init reports one promotion video as ready by invoking videoReady once.
+    /// The first Init of a launch starts the promotion video's download, which reports the video
+    /// ready (videoReady) once, a second later.
     /// </summary>
     public class Controller
     {
@@ -14,6 +16,8 @@ namespace LormeTix.CrossPromotion
         private Texture2D banner;
 
         private Texture2D icon;
+
+        private VideoDownload download;
 
         public static Controller instance
         {
@@ -34,7 +38,12 @@ namespace LormeTix.CrossPromotion
         public void Init(string appId)
         {
             this.appId = appId;
-            videoReady.Invoke();
+            if (download == null)
+            {
+                GameObject go = new GameObject("Promotion Video Download");
+                Object.DontDestroyOnLoad(go);
+                download = go.AddComponent<VideoDownload>();
+            }
         }
 
         public string GetStoreURL()
@@ -64,6 +73,18 @@ namespace LormeTix.CrossPromotion
                 icon = new Texture2D(100, 100);
             }
             return icon;
+        }
+
+        /// <summary>
+        /// Lives for the whole launch, so that the video is reported ready once in it.
+        /// </summary>
+        private class VideoDownload : MonoBehaviour
+        {
+            private IEnumerator Start()
+            {
+                yield return new WaitForSeconds(1f);
+                instance.videoReady.Invoke();
+            }
         }
     }
 }
