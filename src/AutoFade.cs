@@ -11,11 +11,9 @@ public class AutoFade : MonoBehaviour
 	private static AutoFade instance;
 
 	/// <summary>
-	/// How far the screen is covered by color: 0 clear, 1 covered.
+	/// How far the screen is covered by the fade: 0 clear, 1 covered.
 	/// </summary>
 	public float alpha;
-
-	public Color color;
 
 	/// <summary>
 	/// Starts a fade to scene. A call made while another fade is running is ignored.
@@ -29,7 +27,6 @@ public class AutoFade : MonoBehaviour
 		GameObject obj = new GameObject("AutoFade");
 		DontDestroyOnLoad(obj);
 		instance = obj.AddComponent<AutoFade>();
-		instance.color = color;
 		instance.StartCoroutine(instance.Fade(scene, fadeOutTime, fadeInTime));
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -39,12 +38,7 @@ public class LoadJsonData : MonoBehaviour
 		JsonData data;
 		if (!this.files.TryGetValue(file, out data))
 		{
-			TextAsset textAsset = Resources.Load<TextAsset>(file);
-			if (textAsset == null)
-			{
-				throw new InvalidOperationException("No level data in Resources/" + file);
-			}
-			data = JsonMapper.ToObject(textAsset.text);
+			data = JsonMapper.ToObject(Resources.Load<TextAsset>(file).text);
 			this.files[file] = data;
 		}
 		return data[key];

@@ -9,7 +9,6 @@ public class MaterialController : MonoBehaviour
 {
 	public static MaterialController instance;
 
-	[SerializeField]
 	public Material baseMaterial;
 
 	private Dictionary<string, Material> materials = new Dictionary<string, Material>();
@@ -27,7 +26,7 @@ public class MaterialController : MonoBehaviour
 	public Material GetMaterial(string colourName, string key)
 	{
 		Material material;
-		if (!this.materials.TryGetValue(key, out material) || material == null)
+		if (!this.materials.TryGetValue(key, out material))
 		{
 			material = new Material(this.baseMaterial);
 			material.name = key;

@@ -32,8 +32,6 @@ namespace LormeTix.Bridge
 
         public int interstitialCount { get; private set; }
 
-        public string lastProductId { get; private set; }
-
         public void ShowRewardedAd(UnityEvent onRewarded, UnityEvent onFailed)
         {
             rewardedAdCount++;
@@ -53,7 +51,6 @@ namespace LormeTix.Bridge
 
         public void PurchaseProduct(string productId, UnityStringEvent onPurchased)
         {
-            lastProductId = productId;
             if (paid && onPurchased != null)
             {
                 onPurchased.Invoke(productId);

@@ -6,21 +6,13 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    private float mValue = 1f;
-
     /// <summary>
-    /// The current alpha: that of the UILabel/UISprite/UI2DSprite on this object if there is one.
+    /// Sets the alpha of the UILabel/UISprite/UI2DSprite on this object if there is one.
     /// </summary>
     public float value
     {
-        get
-        {
-            UIWidget widget = GetComponent<UIWidget>();
-            return widget != null ? widget.color.a : mValue;
-        }
         set
         {
-            mValue = value;
             UIWidget widget = GetComponent<UIWidget>();
             if (widget != null)
             {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// While enabled, the factor moves towards 1 (forward) or 0 (reverse) by Time.deltaTime / duration,
 /// once the delay has passed, and each subclass applies it in OnUpdate. A Once tween that reaches
-/// its end disables itself and then calls its finished callbacks; Loop wraps round; PingPong turns
+/// its end disables itself and then calls its finished callbacks; PingPong turns
 /// back at each end until something disables it.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
@@ -14,7 +14,6 @@ public abstract class UITweener : MonoBehaviour
     public enum Style
     {
         Once,
-        Loop,
         PingPong
     }
 
@@ -116,10 +115,6 @@ public abstract class UITweener : MonoBehaviour
                 }
                 return;
             }
-        }
-        else if (style == Style.Loop)
-        {
-            factor -= (float)Math.Floor(factor);
         }
         else
         {

@@ -108,7 +108,6 @@ namespace UnityEngine
 		public Gradient colorGradient;
 		public bool colorOverLifetimeEnabled;
 		float endTime = -1f;
-		public int playCount;
 
 		public bool isPlaying => endTime >= 0f && Time.time < endTime;
 		public ColorOverLifetimeModule colorOverLifetime => new ColorOverLifetimeModule(this);
@@ -116,10 +115,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			endTime = Time.time + startDelay + duration;
-			playCount++;
 		}
-
-		public void Stop() => endTime = -1f;
 
 		public struct MinMaxGradient
 		{
@@ -159,8 +155,6 @@ namespace UnityEngine
 				played.Add(shot.name);
 			}
 		}
-
-		public void Stop() => endTime = -1f;
 	}
 
 	public class Canvas : Behaviour { }
@@ -199,7 +193,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public GameObject gameObject;
-		public Collider2D collider;
 	}
 
 	public static class Physics2D
@@ -231,8 +224,8 @@ namespace UnityEngine
 			touching.UnionWith(now);
 			foreach (var pair in entered)
 			{
-				Input.SendTo(pair.Item1.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item2.gameObject, collider = pair.Item2 });
-				Input.SendTo(pair.Item2.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item1.gameObject, collider = pair.Item1 });
+				Input.SendTo(pair.Item1.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item2.gameObject });
+				Input.SendTo(pair.Item2.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item1.gameObject });
 			}
 		}
 

@@ -59,7 +59,6 @@ namespace UnityEngine
 	{
 		public Vector3 eulerAngles;
 		public static Quaternion identity => new Quaternion();
-		public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
 	}
 
 	public struct Color

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		/// <summary>Host: builds the named scene's objects (as Unity loads a scene file).</summary>
 		public static Action<string> sceneBuilder;
-		public static string activeScene;
 		public const float FrameTime = 1f / 60f;
 
 		internal static void Register(Behaviour b) => behaviours.Add(b);
@@ -38,7 +37,6 @@ namespace UnityEngine
 				}
 			}
 			touching.Clear();
-			activeScene = name;
 			loading = true;
 			try
 			{
@@ -60,14 +58,6 @@ namespace UnityEngine
 						}
 					}
 				}
-			}
-		}
-
-		public static void Run(float seconds)
-		{
-			for (float t = 0f; t < seconds - 1e-4f; t += FrameTime * Math.Max(Time.timeScale, 0.01f))
-			{
-				Step();
 			}
 		}
 

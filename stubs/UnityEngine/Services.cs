@@ -119,10 +119,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		/// <summary>Host: where the log goes (standard output unless the host points it elsewhere).</summary>
-		public static TextWriter output = Console.Out;
-		public static void Log(object message) => output.WriteLine(message);
-		public static void LogException(Exception e) => output.WriteLine("Exception: " + e);
+		public static void Log(object message) => Console.WriteLine(message);
+		public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
 	}
 
 	public static class Application

@@ -22,10 +22,6 @@ namespace UnityEngine
 			to.localPosition = localPosition;
 			to.localScale = localScale;
 			to.localEulerAngles = localEulerAngles;
-			if (this is RectTransform r)
-			{
-				((RectTransform)to).sizeDelta = r.sizeDelta;
-			}
 		}
 
 		/// <summary>Links without any message or active-state change; the caller refreshes.</summary>
@@ -129,16 +125,7 @@ namespace UnityEngine
 			get { return parentValue == null ? localEulerAngles : parentValue.eulerAngles + localEulerAngles; }
 			set { localEulerAngles = parentValue == null ? value : value - parentValue.eulerAngles; }
 		}
-
-		public Quaternion rotation
-		{
-			get { return new Quaternion { eulerAngles = eulerAngles }; }
-			set { eulerAngles = value.eulerAngles; }
-		}
 	}
 
-	public class RectTransform : Transform
-	{
-		public Vector2 sizeDelta = new Vector2(100, 100);
-	}
+	public class RectTransform : Transform { }
 }
