@@ -15,12 +15,16 @@ public class Host
 {
 	public Host(string prefsPath, int seed = 1)
 	{
+		// A launch starts with nothing of an earlier one in the same process (the tests start many).
+		foreach (GameObject root in PlayerLoop.Roots.ToList())
+		{
+			UnityEngine.Object.DestroyImmediate(root);
+		}
 		PlayerPrefs.path = prefsPath;
 		UnityEngine.Random.InitState(seed);
 		Time.timeScale = 1f;
 		Application.openedURLs.Clear();
 		Input.SetMouse(Vector3.zero, false);
-		BridgeController.instance.SetPaidForTest(false);
 		PlayerLoop.sceneBuilder = GamePlayScene.Build;
 		PlayerLoop.LoadSceneNow("GamePlay");
 		PlayerLoop.Step();
@@ -37,13 +41,12 @@ public class Host
 		switch (w[0])
 		{
 			case "call":
-				Call(w[1]);
-				return "";
+				return Call(w[1]);
 			case "drag":
-				Drag(w.Skip(1).Select(int.Parse).ToArray());
+				Drag(w.Skip(1).Select(Target).ToArray());
 				return "";
 			case "tap":
-				Tap(int.Parse(w[1]));
+				Tap(Target(w[1]));
 				return "";
 			case "key":
 				Key(w[1]);
@@ -61,19 +64,31 @@ public class Host
 		}
 	}
 
-	public void Wait(float seconds) => PlayerLoop.Run(seconds);
-
-	/// <summary>Invokes the public method on the scene's script that holds it, the current board's first.</summary>
-	public void Call(string method)
+	/// <summary>Runs seconds of game time.</summary>
+	public void Wait(float seconds)
 	{
+		for (float t = 0f; t < seconds - 1e-4f; t += PlayerLoop.FrameTime * Math.Max(Time.timeScale, 0.01f))
+		{
+			Frames(1);
+		}
+	}
+
+	/// <summary>Invokes the public method on the scene's script that holds it, the current board's first; a handler whose button box is off is locked, as NGUI would deliver no click.</summary>
+	public string Call(string method)
+	{
+		BoxCollider box;
+		if (GamePlayScene.Locks.TryGetValue(method, out box) && !box.enabled)
+		{
+			return method + ": the button is locked\n";
+		}
 		foreach (MonoBehaviour mb in Scripts())
 		{
 			MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
 			if (m != null)
 			{
 				m.Invoke(mb, null);
-				PlayerLoop.Step();
-				return;
+				Frames(1);
+				return "";
 			}
 		}
 		throw new ArgumentException("no script holds " + method);
@@ -82,18 +97,20 @@ public class Host
 	public void Key(string key)
 	{
 		Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key.ToUpperInvariant()));
-		PlayerLoop.Step();
+		Frames(1);
 	}
 
-	/// <summary>Touch down on the first cell, move through the others (gliding to a neighbour, jumping to a far cell), lift.</summary>
-	public void Drag(params int[] cells)
+	public void Drag(params int[] cells) => Drag(cells.Select(Cell).ToArray());
+
+	/// <summary>Touch down on the first object, move through the others (gliding to a neighbour, jumping to a far cell), lift. A scene object that is not a cell is clicked at the lift if its button still takes clicks.</summary>
+	public void Drag(params GameObject[] objects)
 	{
-		Vector3 at = Screen(Cell(cells[0]));
+		Vector3 at = Screen(objects[0]);
 		Input.SetMouse(at, true);
 		Frames(3);
-		foreach (int i in cells.Skip(1))
+		foreach (GameObject o in objects.Skip(1))
 		{
-			Vector3 to = Screen(Cell(i));
+			Vector3 to = Screen(o);
 			int steps = Vector3.Distance(at, to) < 1.5f * PixelsPerUnit ? 5 : 1;
 			for (int s = 1; s <= steps; s++)
 			{
@@ -102,14 +119,21 @@ public class Host
 			}
 			at = to;
 		}
+		Button button = Cells().Contains(objects[0]) ? null : objects[0].GetComponent<Button>();
+		bool click = button != null && button.interactable;
 		Input.SetMouse(at, false);
+		if (click)
+		{
+			button.onClick.Invoke();
+		}
 		Frames(3);
 	}
 
-	/// <summary>Clicks the cell's Button, the cell being the selected object.</summary>
-	public void Tap(int cell)
+	public void Tap(int cell) => Tap(Cell(cell));
+
+	/// <summary>Clicks the object's Button, the object being the selected one.</summary>
+	public void Tap(GameObject go)
 	{
-		GameObject go = Cell(cell);
 		EventSystem.current.SetSelectedGameObject(go);
 		Button b = go.GetComponent<Button>();
 		if (b.interactable)
@@ -127,13 +151,28 @@ public class Host
 		f.SetValue(mb, Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
 	}
 
+	/// <summary>Runs n frames, keeping the current level's cells in reading order as MakeLevel lists them.</summary>
 	static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)
 		{
 			PlayerLoop.Step();
+			Remember();
 		}
 	}
+
+	/// <summary>A cell by its number, or an active scene object by its name.</summary>
+	static GameObject Target(string word)
+	{
+		int cell;
+		if (int.TryParse(word, out cell))
+		{
+			return Cell(cell);
+		}
+		return Objects().FirstOrDefault(g => g.name == word && g.activeInHierarchy) ?? throw new ArgumentException(word + " is not on screen");
+	}
+
+	static IEnumerable<GameObject> Objects() => PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<Transform>()).Select(t => t.gameObject);
 
 	static float PixelsPerUnit => UnityEngine.Screen.height / (2f * Camera.main.orthographicSize);
 
@@ -152,7 +191,7 @@ public class Host
 		return all;
 	}
 
-	/// <summary>The board on screen: the level's, else the active demo board's controller.</summary>
+	/// <summary>The board on screen: the level's, else the active board nearest the centre (the menu demo's, the VIP panel's), the one on top (made later) among equals.</summary>
 	public static GameController Board()
 	{
 		MakeLevel ml = MakeLevel.instance;
@@ -160,22 +199,28 @@ public class Host
 		{
 			return ml.Map.GetComponentInChildren<GameController>();
 		}
-		return PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<GameController>()).FirstOrDefault(g => g.isActiveAndEnabled);
+		return PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<GameController>()).Where(g => g.isActiveAndEnabled).Reverse().OrderBy(g => Vector2.Distance(g.transform.position, Vector2.zero)).FirstOrDefault();
 	}
 
 	static GameController lastBoard;
 	static List<GameObject> lastCells;
 
-	/// <summary>The board's cells in reading order: MakeLevel's cells for a level (kept after it clears them on a win), else its buttons by the number their names end in.</summary>
+	/// <summary>Keeps MakeLevel's cells of the level it has built, so that they are known after it clears them on a win.</summary>
+	static void Remember()
+	{
+		var made = MakeLevel.instance == null ? null : (List<GameObject>)GamePlayScene.Field(typeof(MakeLevel), "ObjsDot").GetValue(MakeLevel.instance);
+		if (made != null && made.Count > 0 && made[0] != null && (lastCells == null || made.Count != lastCells.Count || made[0] != lastCells[0]))
+		{
+			lastBoard = made[0].GetComponentInParent<GameController>();
+			lastCells = new List<GameObject>(made);
+		}
+	}
+
+	/// <summary>The board's cells in reading order: MakeLevel's cells for a level, else its buttons by the number their names end in.</summary>
 	public static List<GameObject> Cells()
 	{
 		GameController board = Board();
-		var made = (List<GameObject>)GamePlayScene.Field(typeof(MakeLevel), "ObjsDot").GetValue(MakeLevel.instance);
-		if (made.Count > 0 && made[0] != null && made[0].GetComponentInParent<GameController>() == board)
-		{
-			lastBoard = board;
-			lastCells = new List<GameObject>(made);
-		}
+		Remember();
 		if (board == lastBoard)
 		{
 			return lastCells;
@@ -238,7 +283,8 @@ public class Host
 		}
 		sb.AppendLine("Text: " + ui.TextPass.text + (ml.TipsText.gameObject.activeInHierarchy ? "   Tips: " + ml.TipsText.text : ""));
 		sb.AppendLine("Opened: " + string.Join(" ", Application.openedURLs));
-		sb.AppendLine("Sounds: " + string.Join(", ", MusicAndSoundsController.instance.AudioSourceSounds.played) + "   music: " + MusicAndSoundsController.instance.AudioSourceMusic.clip?.name + (MusicAndSoundsController.instance.AudioSourceMusic.mute ? " (muted)" : ""));
+		sb.AppendLine("Sounds: " + string.Join(", ", MusicAndSoundsController.instance.AudioSourceSounds.played) + "   music: " + MusicAndSoundsController.instance.AudioSourceMusic.clip?.name + (MusicAndSoundsController.instance.AudioSourceMusic.mute ? " (muted)" : "") + "   background: " + GamePlayScene.Field(typeof(RandomBG), "SprBG").GetValue(RandomBG.instance).As<UI2DSprite>().sprite2D?.name);
+		sb.AppendLine("Ads: " + BridgeController.instance.interstitialCount + " interstitial, " + BridgeController.instance.rewardedAdCount + " rewarded" + (GameSetting.instance.ButtonIcon.activeInHierarchy ? "   Icon at: " + GameSetting.instance.ButtonIcon.transform.position : ""));
 		sb.AppendLine("Screen: " + string.Join(" ", GUI.labels));
 		return sb.ToString();
 	}

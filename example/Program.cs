@@ -21,7 +21,7 @@ public static class Program
 				input = new StreamReader(args[i]);
 			}
 		}
-		var host = new Host(prefs);
+		var host = new Host(prefs, Environment.TickCount);
 		Console.WriteLine("GamePlay loaded. Commands: call METHOD, drag I J K..., tap I, key X, wait S, set TYPE FIELD VALUE, show, quit");
 		string line;
 		while ((line = input.ReadLine()) != null && line.Trim() != "quit")
