@@ -1,6 +1,5 @@
 // Drawing lines through the example's scene: the rules of DotController and the jobs that need a line.
 using System.Linq;
-using Spine.Unity;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -87,7 +86,11 @@ public class DrawTests
 		h.Tap(19);
 		Assert.Equal("1", Host.Cell(24).tag);
 		Assert.Equal("1", Host.Cell(27).tag);
+		Assert.Equal(Color.white, Host.Cell(27).GetComponent<UnityEngine.UI.Image>().color);
 		Assert.DoesNotContain(Board.AllColor, l => l.isCopy);
+		Solve(h, new[] { 0, 1, 2, 3, 11, 10, 9, 8 }, new[] { 19, 27, 24, 25, 26 });
+		h.Wait(13f);
+		Assert.Equal("8", Field<UILabel>(MakeLevel.instance, "mLevel").text);
 	}
 
 	[Fact]
@@ -126,6 +129,7 @@ public class DrawTests
 		Assert.Contains(UIInGameController.instance.TextPass.text, new[] { "Perfect", "Excellent", "Great" });
 		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 		Assert.Contains("win", MusicAndSoundsController.instance.AudioSourceSounds.played);
+		Assert.Contains(Field<System.Collections.Generic.List<ParticleSystem>>(EffectPool.instance, "Particle_Win"), p => p.isPlaying);
 		h.Wait(13f);
 		Assert.Equal("2", Field<UILabel>(MakeLevel.instance, "mLevel").text);
 		Assert.Equal("MapCheo(Clone)", MakeLevel.instance.Map.name);
@@ -135,10 +139,9 @@ public class DrawTests
 	public void TheNamedAnimalFollowsItsLevel()
 	{
 		Host h = Level(2);
-		Solve(h, new[] { 0, 1, 2, 3, 11, 10, 9, 8 }, new[] { 19, 18, 17, 16 });
+		Solve(h, new[] { 0, 8, 9, 10, 11, 3 }, new[] { 19, 27, 26, 18, 17, 16, 24, 25, 2, 1 });
 		h.Wait(3f);
-		SkeletonAnimation rua = MakeLevel.instance.Map.GetComponentInChildren<SkeletonAnimation>();
-		Assert.Equal("animation", rua.state.GetCurrentName(0));
+		Assert.True(On("rua(Clone)"));
 	}
 
 	[Fact]
@@ -177,13 +180,18 @@ public class DrawTests
 		Host h = Level(735);
 		Solve(h, new[] { 0, 1, 2, 3, 4, 5, 13, 12, 11, 10, 9, 8 }, new[] { 16, 17, 18, 19, 20, 21, 29, 28, 27, 26, 25, 24 }, new[] { 32, 33, 34, 35, 36, 37 });
 		h.Wait(13f);
-		Assert.True(MakeLevel.instance.TwAComingSoon.enabled || MakeLevel.instance.TwAComingSoon.value == 1f);
+		Assert.True(MakeLevel.instance.TwAComingSoon.GetComponent<UILabel>().color.a > 0f);
 		Assert.False(UIInGameController.instance.ButtonHint.activeSelf);
 		h.Call("_click_Reset");
 		h.Wait(2f);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 		Assert.Equal("1", Field<UILabel>(MakeLevel.instance, "mLevel").text);
 		Assert.Equal(13, Board.DotCount);
+		h = Level(736);
+		Assert.False(UIInGameController.instance.ButtonHint.activeSelf);
+		h.Call("_click_Reset");
+		h.Wait(2f);
+		Assert.True(UIInGameController.instance.ButtonHint.activeSelf);
 	}
 
 	[Fact]

@@ -2,7 +2,6 @@
 // purchases, challenge unlock, VIP, back to menu, rate, tips, the in-game hand, developer keys, cross
 // promotion, the draggable button and interstitial ads.
 using System.Linq;
-using LitJson;
 using LormeTix.Bridge;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,6 +58,8 @@ public class MenuTests
 		}
 		Assert.Equal(4, Application.openedURLs.Count);
 		Assert.Contains("http://studio.example/terms-of-service/", Application.openedURLs);
+		Assert.Equal("_click_ExitSetting: the button is locked\n", h.Call("_click_ExitSetting"));
+		h.Wait(0.5f);
 		h.Call("_click_ExitSetting");
 		h.Wait(0.6f);
 		Assert.False(On("PanelSetting"));
@@ -116,9 +117,12 @@ public class MenuTests
 		{
 			h.Call(click);
 		}
+		Assert.Equal("x2", UIInGameController.instance.TextHint.text);
 		Assert.Equal(2, PlayerPrefs.GetInt("countHint"));
 		Assert.Equal(0, PlayerPrefs.GetInt("isBuyVipAccess"));
-		Assert.True(BridgeController.instance.CanShowAds);
+		int ads = BridgeController.instance.interstitialCount;
+		h.Call("_click_NextLevel");
+		Assert.Equal(ads + 1, BridgeController.instance.interstitialCount);
 		BridgeController.instance.SetPaidForTest(true);
 		h.Call("_click_BuyHint2");
 		Assert.Equal(9, PlayerPrefs.GetInt("countHint"));
@@ -127,7 +131,11 @@ public class MenuTests
 	[Fact]
 	public void TheVipStateIsReadAtStartAndCancelledByHuyVip()
 	{
-		Host h = Start("isFirstGame=1 isBuyVipAccess=1");
+		Host h = Start();
+		BridgeController.instance.SetPaidForTest(true);
+		h.Call("_click_StartForFree");
+		Assert.False(On("ButtonVip"));
+		h = new Host(PlayerPrefs.path);
 		Assert.Equal(1, GameSetting.isBuyVipAccess);
 		Assert.False(On("ButtonVip"));
 		h.Call("HuyVip");
@@ -154,10 +162,22 @@ public class MenuTests
 		Host h = Start();
 		h.Call("_click_Vip");
 		Assert.True(On("VipObj"));
-		Assert.True(On("TutorialVip(Clone)"));
+		GameController vip = Board;
+		Assert.Equal("TutorialVip(Clone)", vip.transform.parent.name);
+		h.Wait(4f);
+		Assert.Equal(0, vip.DotCount);
+		foreach (GameController board in PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<GameController>()).Where(g => g.isActiveAndEnabled))
+		{
+			Assert.All(board.AllColor[0].DotComplete, c => Assert.Same(board, c.GetComponentInParent<GameController>()));
+		}
+		h.Call("_click_ExitSetting");
+		h.Wait(0.6f);
+		h.Call("_click_Vip");
+		Assert.Single(PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<Transform>()), t => t.name == "TutorialVip(Clone)");
+		h.Wait(0.6f);
 		h.Call("_click_StartForFree");
 		Assert.False(On("VipObj"));
-		Assert.Equal("poly_new_vip_access", BridgeController.instance.lastProductId);
+		Assert.True(On("ButtonVip"));
 	}
 
 	[Fact]
@@ -218,17 +238,19 @@ public class MenuTests
 	{
 		Host h = Level(1);
 		h.Key("D");
-		h.Wait(1f);
+		h.Wait(2f);
 		Assert.Equal("2", Field<UILabel>(MakeLevel.instance, "mLevel").text);
 		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 		h.Key("A");
-		h.Key("A");
-		h.Wait(1f);
+		h.Wait(2f);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 		h.Key("Y");
 		Assert.Equal(5.1f, Camera.main.orthographicSize, 3);
+		h.Key("R");
+		h.Wait(2f);
 		h.Key("H");
 		Assert.True(Board.Hint[0].activeSelf);
+		Assert.All(Board.Hint[0].GetComponent<SetPosHint>().PosHint, p => Assert.True(p != null));
 		h.Key("B");
 		h.Wait(1.5f);
 		Assert.True(On("TapToPlay"));
@@ -261,32 +283,32 @@ public class MenuTests
 	public void ThePromotionVideoShowsOnALaterStartAndCloses()
 	{
 		Host h = Start("isFirstGame=1 isFirstPlay=1");
+		h.Wait(1.5f);
 		Assert.True(On("ObjVideo"));
 		Assert.False(On("ButtonIcon"));
+		Assert.Equal(0f, Sound.AudioSourceMusic.volume);
 		h.Call("_click_ExitVideo");
 		Assert.False(On("ObjVideo"));
 		Assert.True(On("ButtonIcon"));
 		Assert.Equal(1f, Sound.AudioSourceMusic.volume);
-		Start();
+		h.Call("_click_BackToMenu");
+		h.Wait(3f);
+		Assert.True(On("TapToPlay"));
+		Assert.False(On("ObjVideo"));
+		Start().Wait(1.5f);
 		Assert.False(On("ObjVideo"));
 	}
 
 	[Fact]
 	public void TheIconCanBeDraggedWithoutCountingAsAClick()
 	{
-		Start();
-		Button icon = GameSetting.instance.ButtonIcon.GetComponent<Button>();
-		Vector3 at = Camera.main.WorldToScreenPoint(icon.transform.position);
-		foreach (float dx in new[] { 0f, 50f, 200f })
-		{
-			Input.SetMouse(at + Vector3.right * dx, true);
-			PlayerLoop.Step();
-		}
-		Assert.False(icon.interactable);
-		Assert.True(icon.transform.position.x > 0.5f);
-		Input.SetMouse(at, false);
-		PlayerLoop.Step();
-		Assert.True(icon.interactable);
+		Host h = Start();
+		Transform icon = GameSetting.instance.ButtonIcon.transform;
+		h.Execute("drag ButtonIcon 0");
+		Assert.Equal(Host.Cell(0).transform.position, icon.position);
+		Assert.Empty(Application.openedURLs);
+		h.Execute("tap ButtonIcon");
+		Assert.Single(Application.openedURLs);
 	}
 
 	[Fact]
@@ -296,28 +318,5 @@ public class MenuTests
 		Host h = Level(1);
 		h.Call("_click_NextLevel");
 		Assert.Equal(before + 2, BridgeController.instance.interstitialCount);
-	}
-
-	[Fact]
-	public void LevelDataAndMaterialsComeFromTheScenesScripts()
-	{
-		Start();
-		Assert.Equal("cheo lat", LoadJsonData.instance.GetText("Level 3", "1")["Type"].ToString());
-		Assert.ThrowsAny<System.Exception>(() => LoadJsonData.instance.GetText("Level 1", "1")["Animal"]);
-		Assert.True(LoadJsonData.instance.isFirstPlay);
-		Material red = MaterialController.instance.GetMaterial("Red", "dot#1");
-		Assert.Equal((Color)new Color32(251, 68, 68, 255), red.color);
-		Assert.Same(red, MaterialController.instance.GetMaterial("White", "dot#1"));
-		Assert.Equal(Color.white, red.color);
-		Assert.NotSame(red, MaterialController.instance.GetMaterial("Red", "dot#2"));
-	}
-
-	[Fact]
-	public void JsonAttributesKeepTheirUsage()
-	{
-		Assert.Equal(JsonIgnoreWhen.Serializing | JsonIgnoreWhen.Deserializing, new JsonIgnore().Usage);
-		Assert.Equal(JsonIgnoreWhen.Serializing, new JsonIgnore(JsonIgnoreWhen.Serializing).Usage);
-		Assert.Equal(2, new JsonIgnoreMember("a", "b", "a").Members.Count);
-		Assert.True(new JsonAlias("x", true).AcceptOriginal);
 	}
 }

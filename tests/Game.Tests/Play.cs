@@ -2,6 +2,7 @@
 // file of its own, and reads the current board.
 using System.IO;
 using System.Linq;
+using LormeTix.Bridge;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -11,7 +12,7 @@ static class Play
 	/// <summary>A launch with these saved preferences ("key=value" words); none is a first launch.</summary>
 	public static Host Start(string prefs = "")
 	{
-		Debug.output = TextWriter.Null;
+		BridgeController.instance.SetPaidForTest(false);
 		string path = System.IO.Path.GetTempFileName();
 		File.WriteAllText(path, prefs.Replace(' ', '\n'));
 		return new Host(path);
