@@ -262,7 +262,7 @@ public class Host
 		GameController board = Board();
 		sb.AppendLine("Level: " + GamePlayScene.Field(typeof(MakeLevel), "mLevel").GetValue(ml).As<UILabel>().text + "   saved level: " + PlayerPrefs.GetInt("Level") + "   challenge: " + PlayerPrefs.GetInt("LevelChallenger"));
 		sb.AppendLine("Hints: " + (GamePlayScene.Get(ui, "BGTextHint").activeInHierarchy ? ui.TextHint.text : "none") + "   saved: " + PlayerPrefs.GetInt("countHint"));
-		sb.AppendLine("On: " + string.Join(" ", PlayerLoop.Roots.SelectMany(r => r.GetComponentsInTree<Transform>()).Select(t => t.gameObject).Where(g => g.activeInHierarchy && Panels.Contains(g.name)).Select(g => g.name)));
+		sb.AppendLine("On: " + string.Join(" ", Objects().Where(g => g.activeInHierarchy && Panels.Contains(g.name)).Select(g => g.name)));
 		if (board != null)
 		{
 			sb.AppendLine("Board: " + board.transform.parent.name + "   DotCount: " + board.DotCount + (board.flag_Win ? "   won" : ""));
