@@ -27,7 +27,7 @@ public class Host
 		Input.SetMouse(Vector3.zero, false);
 		PlayerLoop.sceneBuilder = GamePlayScene.Build;
 		PlayerLoop.LoadSceneNow("GamePlay");
-		PlayerLoop.Step();
+		Frames(1);
 	}
 
 	/// <summary>Runs one command line; returns what it prints.</summary>
@@ -220,7 +220,6 @@ public class Host
 	public static List<GameObject> Cells()
 	{
 		GameController board = Board();
-		Remember();
 		if (board == lastBoard)
 		{
 			return lastCells;
