@@ -252,19 +252,17 @@ public class EffectPool : MonoBehaviour
 		{
 			if (!this.Particle_Win2[i].isPlaying)
 			{
-				// The material goes on the In renderer with the same index, not a Win2 renderer,
-				// so ParticleSystemRenderer_In needs at least as many entries as Particle_Win2.
 				if (id == 1)
 				{
-					this.ParticleSystemRenderer_In[i].material = this.diRaDots;
+					this.ParticleSystemRenderer_Win2[i].material = this.diRaDots;
 				}
 				else if (id == 2)
 				{
-					this.ParticleSystemRenderer_In[i].material = this.againOut;
+					this.ParticleSystemRenderer_Win2[i].material = this.againOut;
 				}
 				else if (id == 3)
 				{
-					this.ParticleSystemRenderer_In[i].material = this.diRaMix;
+					this.ParticleSystemRenderer_Win2[i].material = this.diRaMix;
 				}
 				this.TrfEffectWin2[i].position = trf.position;
 				this.Particle_Win2[i].Play();

@@ -95,6 +95,7 @@ public class FixColor : MonoBehaviour
 			if (str_color == this.strColor1)
 			{
 				this.mMeshRenderer1.material = MaterialController.instance.GetMaterial("White", this.name + "#1");
+				this.strColor1 = "";
 				return;
 			}
 			if (str_color == this.strColor2)

@@ -68,7 +68,7 @@ public class SaveNamePass : MonoBehaviour {
     {
         // The collider is off while this dot is the last one in the target's completed path and
         // tagged "0". Otherwise it is turned back on, except on slide dots.
-        if(targetObj != null && targetDot.DotComplete.Count > 0)
+        if(targetDot != null && targetDot.DotComplete.Count > 0)
         {
             if (targetDot.DotComplete[targetDot.DotComplete.Count - 1].name == name && tag == "0")
             {
