@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
@@ -407,10 +408,12 @@ public class MakeLevel : MonoBehaviour {
 	/// </summary>
 	private void SinhNut (string str0 ,string str ,Transform Trsf , int index1) {
 		if (str == "0") {
-			ObjsDot.Add(  Instantiate (Objnull, Trsf));
+			objNode = Instantiate (Objnull, Trsf);
+			ObjsDot.Add(  objNode);
 		}
 			else if (str == "1") {
-			ObjsDot.Add(  Instantiate (nodot, Trsf));
+			objNode = Instantiate (nodot, Trsf);
+			ObjsDot.Add(  objNode);
 		}
 
 		else if (str == "w") {
@@ -734,7 +737,7 @@ public class MakeLevel : MonoBehaviour {
 						Map = Instantiate (MapCheo);
 						scriptMap = Map.GetComponent <Map> ();
 						strHints = LoadJsonData.instance.GetText ("Level " + level, "1") ["Hint"].ToString ().Replace (" ", "");
-						scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString ());
+						scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString (), CultureInfo.InvariantCulture);
 						// Hints are parsed inside SinhMap, so strHints must be set before this
 						// call. Padding is only read later in ReActiveGrid.
 						SinhMap (LoadJsonData.instance.GetText ("Level " + level, "1") ["Map"].ToString ().Replace (" ", ""), 2);
@@ -744,7 +747,7 @@ public class MakeLevel : MonoBehaviour {
 						Map = Instantiate (MapThang);
 						scriptMap = Map.GetComponent <Map> ();
 						strHints = LoadJsonData.instance.GetText ("Level " + level, "1") ["Hint"].ToString ().Replace (" ", "");
-						scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString ());
+						scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString (), CultureInfo.InvariantCulture);
 						SinhMap (LoadJsonData.instance.GetText ("Level " + level, "1") ["Map"].ToString ().Replace (" ", ""), 1);
 						strPadding = LoadJsonData.instance.GetText ("Level " + level, "1") ["Padding"].ToString ().Replace (" ", "");
 					}
@@ -809,6 +812,9 @@ public class MakeLevel : MonoBehaviour {
 
 		// Restarts the 60-second wait before the in-game tutorial hand appears.
 		// ReActiveTutorialInGame stops it.
+		if (CoroutineTut != null) {
+			StopCoroutine (CoroutineTut);
+		}
 		CoroutineTut = StartCoroutine (CountDownActiveTutorialInGame ());
 	}
 
@@ -891,11 +897,15 @@ public class MakeLevel : MonoBehaviour {
 			if (isCheo) {
 			try {
 				// Diagonal boards whose "Animal" is "rua" shift the first grid down by 50 instead
-				// of the second. If the field is missing, the catch applies the default layout.
+				// of the second. Any other animal, or a missing field (the catch), gets the default
+				// layout.
 				string getAnimal = LoadJsonData.instance.GetText ("Level " + currentLevel, "1") ["Animal"].ToString ();
 				if (getAnimal == "rua") {
 					scriptMap.GridLayoutGroup1.padding = new RectOffset (top, 0, bottom + 50, 0);
 					scriptMap.GridLayoutGroup2.padding = new RectOffset (top + 100,0, bottom, 0);
+				} else {
+					scriptMap.GridLayoutGroup1.padding = new RectOffset (top, 0, bottom, 0);
+					scriptMap.GridLayoutGroup2.padding = new RectOffset (top + 100,0, bottom + 50, 0);
 				}
 				} catch {
 					scriptMap.GridLayoutGroup1.padding = new RectOffset (top, 0, bottom, 0);
@@ -965,7 +975,7 @@ public class MakeLevel : MonoBehaviour {
 					Map = Instantiate (MapCheo);
 					scriptMap = Map.GetComponent <Map> ();
 					strHints = LoadJsonData.instance.GetText ("Level " + level, "1") ["Hint"].ToString ().Replace (" ", "");
-					scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString ());
+					scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString (), CultureInfo.InvariantCulture);
 					SinhMap (LoadJsonData.instance.GetText ("Level " + level, "1") ["Map"].ToString ().Replace (" ", ""), 2);
 					strPadding = LoadJsonData.instance.GetText ("Level " + level, "1") ["Padding"].ToString ().Replace (" ", "");
 				} else {
@@ -973,7 +983,7 @@ public class MakeLevel : MonoBehaviour {
 					Map = Instantiate (MapThang);
 					scriptMap = Map.GetComponent <Map> ();
 					strHints = LoadJsonData.instance.GetText ("Level " + level, "1") ["Hint"].ToString ().Replace (" ", "");
-					scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString ());
+					scaleValue = float.Parse (LoadJsonData.instance.GetText ("Level " + level, "1") ["Scale"].ToString (), CultureInfo.InvariantCulture);
 					SinhMap (LoadJsonData.instance.GetText ("Level " + level, "1") ["Map"].ToString ().Replace (" ", ""), 1);
 					strPadding = LoadJsonData.instance.GetText ("Level " + level, "1") ["Padding"].ToString ().Replace (" ", "");
 				}
@@ -1126,6 +1136,7 @@ public class MakeLevel : MonoBehaviour {
 	IEnumerator MakeLevel1 ()
 	{
 		yield return new WaitForSeconds (1.0f);
+		ResetInformationMakeMapJson ();
 		Make_Level (1);
 	}
 	public void MapDacBiet (string nameMap) {

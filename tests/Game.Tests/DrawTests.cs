@@ -130,6 +130,7 @@ public class DrawTests
 		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 		Assert.Contains("win", MusicAndSoundsController.instance.AudioSourceSounds.played);
 		Assert.Contains(Field<System.Collections.Generic.List<ParticleSystem>>(EffectPool.instance, "Particle_Win"), p => p.isPlaying);
+		Assert.Contains(Field<System.Collections.Generic.List<ParticleSystemRenderer>>(EffectPool.instance, "ParticleSystemRenderer_Win2"), r => r.material?.name == "diRaDots");
 		h.Wait(13f);
 		Assert.Equal("2", Field<UILabel>(MakeLevel.instance, "mLevel").text);
 		Assert.Equal("MapCheo(Clone)", MakeLevel.instance.Map.name);
@@ -192,6 +193,12 @@ public class DrawTests
 		h.Call("_click_Reset");
 		h.Wait(2f);
 		Assert.True(UIInGameController.instance.ButtonHint.activeSelf);
+		h = Level(3, "countHint=1");
+		h.Call("_click_Reset");
+		h.Wait(2f);
+		h.Call("_click_Hint");
+		h.Wait(1f);
+		Assert.True(Board.Hint[0].activeInHierarchy);
 	}
 
 	[Fact]

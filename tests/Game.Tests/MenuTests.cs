@@ -1,6 +1,7 @@
 // The jobs that need no line drawn, through the example's scene: start, tap to play, settings, hints,
 // purchases, challenge unlock, VIP, back to menu, rate, tips, the in-game hand, developer keys, cross
 // promotion, the draggable button and interstitial ads.
+using System.Globalization;
 using System.Linq;
 using LormeTix.Bridge;
 using UnityEngine;
@@ -39,6 +40,29 @@ public class MenuTests
 		Vector3 c0 = Host.Cell(0).transform.position;
 		Assert.Equal(Vector3.Distance(c0, Host.Cell(1).transform.position), Vector3.Distance(c0, Host.Cell(8).transform.position), 3);
 		Assert.Equal(Board.KcThang, Vector3.Distance(c0, Host.Cell(1).transform.position), 3);
+	}
+
+	[Fact]
+	public void BoardsAreBuiltWhateverTheLocaleTheAnimalOrTheFirstCell()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Level(3);
+			Assert.Equal(-1.5f, Board.transform.localScale.y, 3);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Level(13, "", "Animal", "ca");
+		Vector3 c0 = Host.Cell(0).transform.position;
+		Assert.Equal(Vector3.Distance(c0, Host.Cell(1).transform.position), Vector3.Distance(c0, Host.Cell(8).transform.position), 3);
+		Host h = Level(3, "", "Map", "0Bwww000 0wbwR000 0wrww000 00000000 00000000 00000000 00000000");
+		Assert.Equal(10, Board.DotCount);
+		h.Drag(1, 2, 3, 4);
+		Assert.Equal(new[] { 1, 2, 3, 4 }, Path("Blue"));
 	}
 
 	[Fact]

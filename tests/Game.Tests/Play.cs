@@ -18,10 +18,14 @@ static class Play
 		return new Host(path);
 	}
 
-	/// <summary>A saved game at the level, tapped to play, its board built.</summary>
-	public static Host Level(int level, string prefs = "")
+	/// <summary>A saved game at the level, tapped to play, its board built; the field of the level's data is set first.</summary>
+	public static Host Level(int level, string prefs = "", string field = null, string value = null)
 	{
 		Host host = Start("isFirstGame=1 isFirstPlay=1 music=1 volume=1 LevelChallenger=1 Level=" + level + " " + prefs);
+		if (field != null)
+		{
+			LoadJsonData.instance.GetText("Level " + level, "1")[field] = value;
+		}
 		host.Call("_click_tapToPlay");
 		host.Wait(2f);
 		return host;
