@@ -124,10 +124,10 @@ public class DotController : MonoBehaviour
 		if (this.JumpComeBack)
 		{
 			this.JumpComeBack = false;
-			int num = this.DotComplete.FindLastIndex((GameObject x) => x.name.IndexOf("Jump") != -1);
-			if (num > 0)
+			int jump = this.DotComplete.FindLastIndex((GameObject x) => x.name.IndexOf("Jump") != -1);
+			if (jump > 0)
 			{
-				this.ComeBackTo(this.DotComplete[num - 1], true);
+				this.ComeBackTo(this.DotComplete[jump - 1], true);
 			}
 		}
 		// A drag that begins on the end of this line selects it; only one line is selected at a
@@ -182,11 +182,11 @@ public class DotController : MonoBehaviour
 		DotController owner = null;
 		foreach (DotController dotController in this.GCtrll.AllColor)
 		{
-			int num = dotController.DotComplete.LastIndexOf(cell);
-			if (num > 0 || (num == 0 && (owner == null || this.GCtrll.replay)))
+			int index = dotController.DotComplete.LastIndexOf(cell);
+			if (index > 0 || (index == 0 && (owner == null || this.GCtrll.replay)))
 			{
 				owner = dotController;
-				if (num == 0 && this.GCtrll.replay)
+				if (index == 0 && this.GCtrll.replay)
 				{
 					break;
 				}
@@ -411,27 +411,27 @@ public class DotController : MonoBehaviour
 
 	/// <summary>
 	/// Cuts the line back so that the cell is its end, unfilling every cell after it. A slide dot
-	/// is never an end: the cut goes back to the cell before it. With flag the line's head goes back
-	/// to the new end.
+	/// is never an end: the cut goes back to the cell before it. With moveHead the line's head
+	/// goes back to the new end.
 	/// </summary>
-	public void ComeBackTo(GameObject cell, bool flag)
+	public void ComeBackTo(GameObject cell, bool moveHead)
 	{
-		int num = this.DotComplete.LastIndexOf(cell);
-		if (num < 0)
+		int index = this.DotComplete.LastIndexOf(cell);
+		if (index < 0)
 		{
 			return;
 		}
-		if (num > 0 && num < this.DotComplete.Count - 1 && cell.GetComponent<SlideDot>() != null && cell.GetComponent<SlideDot>().SlideTo == this.DotComplete[num + 1])
+		if (index > 0 && index < this.DotComplete.Count - 1 && cell.GetComponent<SlideDot>() != null && cell.GetComponent<SlideDot>().SlideTo == this.DotComplete[index + 1])
 		{
-			num--;
+			index--;
 		}
-		while (this.DotComplete.Count > num + 1)
+		while (this.DotComplete.Count > index + 1)
 		{
 			GameObject last = this.Last;
 			this.DotComplete.RemoveAt(this.DotComplete.Count - 1);
 			this.Unpass(last);
 		}
-		if (flag)
+		if (moveHead)
 		{
 			base.transform.position = this.Last.transform.position;
 		}

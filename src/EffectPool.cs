@@ -88,27 +88,27 @@ public class EffectPool : MonoBehaviour
     }
 
     /// <summary>
-    /// Scales every pooled effect relative to the given size; for id 2, In becomes 1.5, In2 1.125,
+    /// Scales every pooled effect relative to the given size; for scale 2, In becomes 1.5, In2 1.125,
     /// Out 0.75 and Win2 1.5.
     /// </summary>
-    public void SetScale(float id)
+    public void SetScale(float scale)
     {
-        foreach(GameObject mShadow in Obj_In)
+        foreach(GameObject effect in Obj_In)
         {
-            mShadow.transform.localScale = id * 0.75f * Vector3.one;
+            effect.transform.localScale = scale * 0.75f * Vector3.one;
         }
 
-        foreach (GameObject gameObject in Obj_In2)
+        foreach (GameObject effect in Obj_In2)
 		{
-			gameObject.transform.localScale = id * 0.5625f * Vector3.one;
+			effect.transform.localScale = scale * 0.5625f * Vector3.one;
 		}
-		foreach (GameObject gameObject2 in Obj_Out)
+		foreach (GameObject effect in Obj_Out)
 		{
-			gameObject2.transform.localScale = id * 0.375f * Vector3.one;
+			effect.transform.localScale = scale * 0.375f * Vector3.one;
 		}
-		foreach (GameObject gameObject3 in Obj_Win2)
+		foreach (GameObject effect in Obj_Win2)
 		{
-			gameObject3.transform.localScale = id * 0.75f * Vector3.one;
+			effect.transform.localScale = scale * 0.75f * Vector3.one;
 		}
 	}
 
@@ -118,22 +118,22 @@ public class EffectPool : MonoBehaviour
 	/// </summary>
 	public void SetEffectColor(Color col)
 	{
-		foreach (ParticleSystem particleSystem in Particle_In)
+		foreach (ParticleSystem particle in Particle_In)
 		{
-			particleSystem.startColor = col;
+			particle.startColor = col;
 		}
-		foreach (ParticleSystem particleSystem2 in Particle_In2)
+		foreach (ParticleSystem particle in Particle_In2)
 		{
-			particleSystem2.startColor = col;
+			particle.startColor = col;
 		}
-		foreach (ParticleSystem particleSystem3 in Particle_Out)
+		foreach (ParticleSystem particle in Particle_Out)
 		{
-			particleSystem3.startColor = col;
+			particle.startColor = col;
 		}
-		foreach (ParticleSystem particleSystem4 in Particle_Win)
+		foreach (ParticleSystem particle in Particle_Win)
 		{
-			particleSystem4.startColor = col;
-			ParticleSystem.ColorOverLifetimeModule colorOverLifetime = particleSystem4.colorOverLifetime;
+			particle.startColor = col;
+			ParticleSystem.ColorOverLifetimeModule colorOverLifetime = particle.colorOverLifetime;
 			colorOverLifetime.enabled = true;
 			Gradient gradient = new Gradient();
 			gradient.SetKeys(new GradientColorKey[]
@@ -146,18 +146,18 @@ public class EffectPool : MonoBehaviour
 					new GradientAlphaKey(0f, 1f)
 			});
 			colorOverLifetime.color = gradient;
-			particleSystem4.startColor = col;
+			particle.startColor = col;
 			// Win2 starts much later (1.2 s) than Win (0.08 s), so the two bursts play one after
 			// the other.
-			particleSystem4.startDelay = 0.08f;
+			particle.startDelay = 0.08f;
 		}
-		foreach (ParticleSystem particleSystem5 in Particle_Win2)
+		foreach (ParticleSystem particle in Particle_Win2)
 		{
-			particleSystem5.startColor = col;
-			ParticleSystem.ColorOverLifetimeModule colorOverLifetime2 = particleSystem5.colorOverLifetime;
-			colorOverLifetime2.enabled = true;
-			Gradient gradient2 = new Gradient();
-			gradient2.SetKeys(new GradientColorKey[]
+			particle.startColor = col;
+			ParticleSystem.ColorOverLifetimeModule colorOverLifetime = particle.colorOverLifetime;
+			colorOverLifetime.enabled = true;
+			Gradient gradient = new Gradient();
+			gradient.SetKeys(new GradientColorKey[]
 			{
 					new GradientColorKey(col, 0f),
 					new GradientColorKey(col, 1f)
@@ -166,9 +166,9 @@ public class EffectPool : MonoBehaviour
 					new GradientAlphaKey(1f, 0f),
 					new GradientAlphaKey(0f, 1f)
 			});
-			colorOverLifetime2.color = gradient2;
-			particleSystem5.startColor = col;
-			particleSystem5.startDelay = 1.2f;
+			colorOverLifetime.color = gradient;
+			particle.startColor = col;
+			particle.startDelay = 1.2f;
 		}
 	}
 

@@ -22,17 +22,15 @@ public class FPSDisplay : MonoBehaviour
 	private void OnGUI()
 	{
 		int width = Screen.width;
-		int num = Screen.height;
+		int height = Screen.height;
 		GUIStyle guistyle = new GUIStyle();
 		// Row height and font size are 2% of screen height; on a 1920-pixel-tall screen that is 38
 		// pixels, using integer division.
-		Rect position = new Rect(0f, 0f, width, num * 2 / 100);
+		Rect position = new Rect(0f, 0f, width, height * 2 / 100);
 		guistyle.alignment = TextAnchor.UpperLeft;
-		guistyle.fontSize = num * 2 / 100;
+		guistyle.fontSize = height * 2 / 100;
 		guistyle.normal.textColor = Color.red;
-		float num2 = this.deltaTime * 1000f;
-		float num3 = 1f / this.deltaTime;
-		string text = string.Format("{0:0.0} ms ({1:0.} fps)", num2, num3);
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", this.deltaTime * 1000f, 1f / this.deltaTime);
 		GUI.Label(position, text, guistyle);
 	}
 }

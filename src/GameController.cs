@@ -159,9 +159,9 @@ public class GameController : MonoBehaviour
 				{
 					if (!GameSetting.instance.VipObj.activeInHierarchy)
 					{
-						foreach (GameObject gameObject in this.Hint)
+						foreach (GameObject hint in this.Hint)
 						{
-							gameObject.SetActive(false);
+							hint.SetActive(false);
 						}
 					}
 					MakeLevel.instance.TipsText.gameObject.SetActive(false);
@@ -191,18 +191,18 @@ public class GameController : MonoBehaviour
 				{
 					base.StartCoroutine(this.Reset());
 				}
-				// Range with int bounds excludes the upper bound, so num is 0, 1 or 2 and one of
+				// Range with int bounds excludes the upper bound, so praise is 0, 1 or 2 and one of
 				// the three messages is always chosen.
-				int num = UnityEngine.Random.Range(0, 3);
-				if (num == 0)
+				int praise = UnityEngine.Random.Range(0, 3);
+				if (praise == 0)
 				{
 					UIInGameController.instance.TextPass.text = "Perfect";
 				}
-				else if (num == 1)
+				else if (praise == 1)
 				{
 					UIInGameController.instance.TextPass.text = "Excellent";
 				}
-				else if (num == 2)
+				else if (praise == 2)
 				{
 					UIInGameController.instance.TextPass.text = "Great";
 				}
@@ -213,18 +213,18 @@ public class GameController : MonoBehaviour
 			GameSetting.instance.isClickHint = false;
 			// Each hint press reveals the next hidden hint in list order; the first also starts a
 			// replay, and revealing the last hides the hint button.
-			foreach (GameObject gameObject2 in this.Hint)
+			foreach (GameObject hint in this.Hint)
 			{
-				if (!gameObject2.activeInHierarchy)
+				if (!hint.activeInHierarchy)
 				{
-					gameObject2.SetActive(true);
+					hint.SetActive(true);
 					// Hints are compared by name, so two hints sharing a name with the first or
 					// last would trigger those actions too.
-					if (gameObject2.name == this.Hint[0].name)
+					if (hint.name == this.Hint[0].name)
 					{
 						GameSetting.instance.isClickRePlay = true;
 					}
-					if (!(gameObject2.name == this.Hint[this.Hint.Count - 1].name))
+					if (hint.name != this.Hint[this.Hint.Count - 1].name)
 					{
 						break;
 					}
@@ -253,8 +253,7 @@ public class GameController : MonoBehaviour
 	{
 		foreach (DotController dotController in this.AllColor)
 		{
-			bool isActiveAndEnabled = dotController.isActiveAndEnabled;
-			if (isActiveAndEnabled && !dotController.ImColorMix && !dotController.isJumper && !dotController.isCopy)
+			if (dotController.isActiveAndEnabled && !dotController.ImColorMix && !dotController.isJumper && !dotController.isCopy)
 			{
 				this.DotClick = dotController.DotComplete[0];
 				this.isClick = true;
@@ -372,16 +371,16 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	private IEnumerator WaitingNextLevel()
 	{
-		int num = this.AllColor[0].DotComplete.Count;
+		int longest = this.AllColor[0].DotComplete.Count;
 		float delay = 0f;
 		foreach (DotController dotController in this.AllColor)
 		{
-			if (num < dotController.DotComplete.Count)
+			if (longest < dotController.DotComplete.Count)
 			{
-				num = dotController.DotComplete.Count;
+				longest = dotController.DotComplete.Count;
 			}
 		}
-		yield return new WaitForSeconds(0f + (float)num * 0.08f);
+		yield return new WaitForSeconds(longest * 0.08f);
 
 		if(GameSetting.instance.VipObj.activeInHierarchy){
 			base.StartCoroutine(Reset());
@@ -399,9 +398,9 @@ public class GameController : MonoBehaviour
 			try
 			{
 				// lấy giá trị "Animal" trong json
-				string text = LoadJsonData.instance.GetText("Level " + (MakeLevel.instance.currentLevel - 1), "1")["Animal"].ToString();
+				string animal = LoadJsonData.instance.GetText("Level " + (MakeLevel.instance.currentLevel - 1), "1")["Animal"].ToString();
 				UnityEngine.Debug.Log("OK!");
-				MakeLevel.instance.MapDacBiet(text);
+				MakeLevel.instance.MapDacBiet(animal);
 			}
 			catch
 			{
@@ -425,16 +424,16 @@ public class GameController : MonoBehaviour
 				canvas = cg;
             }
 
-			foreach (DotController dotController2 in this.AllColor)
+			foreach (DotController dotController in this.AllColor)
 			{
-				if (dotController2.isActiveAndEnabled)
+				if (dotController.isActiveAndEnabled)
 				{
-					TweenAlpha component = dotController2.mLineRenderer.gameObject.AddComponent<TweenAlpha>();
-					component.from = 1f;
-					component.to = 0f;
-					component.duration = 0.75f;
-					component.ResetToBeginning();
-					component.PlayForward();
+					TweenAlpha fade = dotController.mLineRenderer.gameObject.AddComponent<TweenAlpha>();
+					fade.from = 1f;
+					fade.to = 0f;
+					fade.duration = 0.75f;
+					fade.ResetToBeginning();
+					fade.PlayForward();
 				}
 			}
 			// Eases the whole board to transparent, stepping once per fixed update until alpha is
@@ -476,11 +475,11 @@ public class GameController : MonoBehaviour
 			yield return new WaitForSeconds(0.2f);
 			if (delay == 0f)
 			{
-				TweenScale component3 = MakeLevel.instance.Map.GetComponent<TweenScale>();
-				component3.to = Vector3.one * 0.015f;
-				component3.from = Vector3.one * 0.01f;
-				component3.PlayForward();
-				component3.ResetToBeginning();
+				TweenScale zoom = MakeLevel.instance.Map.GetComponent<TweenScale>();
+				zoom.to = Vector3.one * 0.015f;
+				zoom.from = Vector3.one * 0.01f;
+				zoom.PlayForward();
+				zoom.ResetToBeginning();
 			}
 			else
 			{

@@ -92,13 +92,13 @@ public class GameSetting : MonoBehaviour
 
     public void ShowIcon()
     {
-        Texture2D text = Controller.instance.GetIcon();
-        if (text == null)
+        Texture2D icon = Controller.instance.GetIcon();
+        if (icon == null)
         {
             ButtonIcon.SetActive(false);
             return;
         }
-        sprIcon.sprite = Sprite.Create(text, new Rect(0, 0, text.width, text.height), new Vector2(0.5f, 0.5f));
+        sprIcon.sprite = Sprite.Create(icon, new Rect(0, 0, icon.width, icon.height), new Vector2(0.5f, 0.5f));
         if (taptoplay.activeInHierarchy && !ObjVideo.activeInHierarchy)
         {
             ButtonIcon.SetActive(true);
@@ -113,16 +113,15 @@ public class GameSetting : MonoBehaviour
     public void ShowBanner()
     {
         Debug.Log("Show Banner");
-        Texture2D text = Controller.instance.GetBanner();
-        if (text == null)
+        Texture2D banner = Controller.instance.GetBanner();
+        if (banner == null)
         {
             Debug.Log("No Banner");
             ButtonBanner.SetActive(false);
             return;
         }
 
-        Sprite tempQuest = Sprite.Create(text, new Rect(0, 0, text.width, text.height), new Vector2(0.5f, 0.5f));
-        sprBanner.sprite2D = tempQuest;
+        sprBanner.sprite2D = Sprite.Create(banner, new Rect(0, 0, banner.width, banner.height), new Vector2(0.5f, 0.5f));
         sprBanner.MakePixelPerfect();
         if (sprBanner.sprite2D != null)
         {
