@@ -41,7 +41,7 @@ public class Test : MonoBehaviour {
         }
         else if(index == 2)
         {
-            // With x = 1.5 and no half-step flag, MoveTut tweens from 2000 to 2500.
+            // With x = 1.5 and wholeStep false, MoveTut tweens from 2000 to 2500.
             StartCoroutine(Next(index-0.5f, "again"));
             index = -1;
         }
@@ -78,14 +78,14 @@ public class Test : MonoBehaviour {
         TouchPos.instance.isTutorial = false;
         // This runs 4.5 s later, so the panel shown depends on index at that time, not on x.
         objTut[index + 1].SetActive(true);
-        MoveTut(x, key == "again" ? false : true);
+        MoveTut(x, key != "again");
     }
-    void MoveTut(float x, bool flag)
+    void MoveTut(float x, bool wholeStep)
     {
-        // Each step is 1000 units. For example, x = 0 with flag true goes from 0 to 1000. Flag
-        // false starts half a step further.
+        // Each step is 1000 units. For example, x = 0 with wholeStep true goes from 0 to 1000.
+        // With wholeStep false it starts half a step further.
         TwpTut.to = Vector3.right * 1000 * (x + 1);
-        TwpTut.from = Vector3.zero + Vector3.right * 1000 * (flag ? x : x + 0.5f);
+        TwpTut.from = Vector3.right * 1000 * (wholeStep ? x : x + 0.5f);
         TwpTut.PlayForward();
         TwpTut.ResetToBeginning();
         // This makes the next finish's increment land on -1, which runs no path. The finish after

@@ -13,7 +13,7 @@ public class TouchPos : MonoBehaviour {
     public bool isTutorial;
     public Vector2 touchPos;
     public Vector2 firstTouchPos;
-    private bool istest = false;
+    private bool isPressed = false;
     private void Awake()
     {
         instance = this;
@@ -47,11 +47,11 @@ public class TouchPos : MonoBehaviour {
                 }
             }
             else if(Input.GetMouseButton(0)) {
-                // istest marks that the press has already begun, so firstTouchPos is taken only on
+                // isPressed marks that the press has already begun, so firstTouchPos is taken only on
                 // the first held frame.
-                if (!istest)
+                if (!isPressed)
                 {
-                    istest = true;
+                    isPressed = true;
                     touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     firstTouchPos = touchPos;
                 }
@@ -66,7 +66,7 @@ public class TouchPos : MonoBehaviour {
                 // frame.
                 if (touchPos.x != 99)
                 {
-                    istest = false;
+                    isPressed = false;
                     touchPos = new Vector2(99, 99);
                     firstTouchPos = touchPos;
                     Selected = false;
