@@ -694,12 +694,10 @@ public class MakeLevel : MonoBehaviour {
 		scriptAuto.Hint = new List<SetPosHint> ();
 		scriptMap.GcTrll.isTutorial = true;
 		foreach (DotController item in scriptMap.GcTrll.AllColor) {
-			GameObject itm = item.gameObject;
-			scriptAuto.Dot.Add (itm);
+			scriptAuto.Dot.Add (item.gameObject);
 		}
 		foreach (GameObject item in scriptMap.GcTrll.Hint) {
-			SetPosHint script = item.GetComponent <SetPosHint> ();
-			scriptAuto.Hint.Add (script);
+			scriptAuto.Hint.Add (item.GetComponent <SetPosHint> ());
 		}
 	}
 
@@ -714,8 +712,7 @@ public class MakeLevel : MonoBehaviour {
 		flag_makeLevel = true;
 		if (Map != null)
 		{
-			GameObject tempMap = Map;
-			StartCoroutine (DelayDestroy (tempMap ,level));
+			StartCoroutine (DelayDestroy (Map ,level));
 		}
 		else
 		{
@@ -844,7 +841,7 @@ public class MakeLevel : MonoBehaviour {
 	private void AddSlideTo () {
 			if (isCheo) {
 			foreach (SlideDot item in ScriptsSlideDot) {
-				bool dongChan = ((item.valueOfBitMap / 8) % 2 == 0 ? true : false);
+				bool dongChan = (item.valueOfBitMap / 8) % 2 == 0;
 				if (item.rotationValue == 0) {
 					item.SlideTo = ObjsDot [item.valueOfBitMap + 1];
 					item.TrfArrow.localPosition = new Vector3 (0, -45, 0);
